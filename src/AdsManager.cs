@@ -77,7 +77,7 @@ public class AdsManager : MonoBehaviour
     private InterstitialAd interstitialAd;
 
     /// <summary>
-    /// Set by the Facebook load callback and cleared only in ShowFaceBookInterstitial.
+    /// Set by the Facebook load callback and cleared when that ad is shown.
     /// ShowAdSequence checks it before any other network.
     /// </summary>
     private bool isLoaded;
@@ -311,6 +311,7 @@ public class AdsManager : MonoBehaviour
         if (isLoaded)
         {
             interstitialAd.Show();
+            isLoaded = false;
         }
         else if (Monetization.IsReady(placementId))
         {
