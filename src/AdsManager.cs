@@ -391,7 +391,7 @@ public class AdsManager : MonoBehaviour
     }
     /// <summary>
     /// The banner is shown only from the load callback. This replaces the logging-only handler set
-    /// in LoadFacebookBanner.
+    /// in LoadFacebookBanner and requests a load that calls it.
     /// </summary>
     public void ShowFacebookBanner()
     {
@@ -402,11 +402,16 @@ public class AdsManager : MonoBehaviour
             adView.Show(AdPosition.TOP);
 
         });
+        adView.LoadAd();
 
     }
+    /// <summary>
+    /// A disposed banner shows nothing again, so a fresh one is loaded for the next show.
+    /// </summary>
     public void HideFacebookBanner()
     {
         adView.Dispose();
+        LoadFacebookBanner();
     }
 
     /// <summary>
