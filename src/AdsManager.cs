@@ -550,11 +550,17 @@ public class AdsManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// ironSource shows the banner once it has loaded. IrHideBanner destroys it, so the next show
+    /// loads anew.
+    /// </summary>
     public void IrShowBanner()
     {
+        IronSource.Agent.loadBanner(IronSourceBannerSize.BANNER, IronSourceBannerPosition.BOTTOM);
     }
     public void IrHideBanner()
     {
+        IronSource.Agent.destroyBanner();
     }
 
 

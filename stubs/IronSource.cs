@@ -1,8 +1,12 @@
-// Stand-in for the ironSource SDK: rewarded video and interstitial. It is not the real network:
+// Stand-in for the ironSource SDK: rewarded video, interstitial and banner. It is not the real network:
 // after init with an app key, an ad fills FillTime seconds after it is asked for, what would be
 // shown is printed, and IronSourceEvents are raised on a later frame.
 using System;
 using UnityEngine;
+
+public enum IronSourceBannerSize { BANNER }
+
+public enum IronSourceBannerPosition { BOTTOM }
 
 public class IronSourceError
 {
@@ -46,11 +50,11 @@ public class IronSourceConfig
 public static class IronSourceEvents
 {
     public static Action onInterstitialAdReadyEvent, onInterstitialAdShowSucceededEvent, onInterstitialAdClickedEvent;
-    public static Action onInterstitialAdOpenedEvent, onInterstitialAdClosedEvent;
+    public static Action onInterstitialAdOpenedEvent, onInterstitialAdClosedEvent, onInterstitialAdRewardedEvent;
     public static Action<IronSourceError> onInterstitialAdLoadFailedEvent, onInterstitialAdShowFailedEvent;
     public static Action onRewardedVideoAdOpenedEvent, onRewardedVideoAdClosedEvent, onRewardedVideoAdStartedEvent, onRewardedVideoAdEndedEvent;
     public static Action<bool> onRewardedVideoAvailabilityChangedEvent;
-    public static Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
+    public static Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent, onRewardedVideoAdClickedEvent;
     public static Action<IronSourceError> onRewardedVideoAdShowFailedEvent;
 }
 
@@ -60,6 +64,7 @@ public class IronSource
     public static IronSource Agent { get; private set; } = new IronSource();
     string appKey = "";
     bool interstitialReady, rewardedVideoAvailable;
+    object banner;
 
     static IronSource()
     {
@@ -146,6 +151,22 @@ public class IronSource
         Raise(() => IronSourceEvents.onInterstitialAdOpenedEvent?.Invoke());
         Raise(() => IronSourceEvents.onInterstitialAdShowSucceededEvent?.Invoke());
         Raise(() => IronSourceEvents.onInterstitialAdClosedEvent?.Invoke());
+    }
+
+    /// <summary>The banner shows once it has loaded, unless it was destroyed first.</summary>
+    public void loadBanner(IronSourceBannerSize size, IronSourceBannerPosition position)
+    {
+        var request = banner = new object();
+        Engine.Schedule(FillTime, () =>
+        {
+            if (appKey != "" && banner == request) Debug.Log("ironSource: banner " + size + " shown at " + position);
+        });
+    }
+
+    public void destroyBanner()
+    {
+        banner = null;
+        Debug.Log("ironSource: banner removed");
     }
 
     public void onApplicationPause(bool isPaused) => Debug.Log("ironSource: paused = " + isPaused);
