@@ -533,6 +533,7 @@ public class AdsManager : MonoBehaviour
         IronSourceEvents.onInterstitialAdClickedEvent += InterstitialAdClickedEvent;
         IronSourceEvents.onInterstitialAdOpenedEvent += InterstitialAdOpenedEvent;
         IronSourceEvents.onInterstitialAdClosedEvent += InterstitialAdClosedEvent;
+        IronSourceEvents.onInterstitialAdRewardedEvent += InterstitialAdRewardedEvent;
         IronSource.Agent.loadInterstitial();
 
     }
@@ -573,6 +574,7 @@ public class AdsManager : MonoBehaviour
         IronSourceEvents.onRewardedVideoAdEndedEvent += RewardedVideoAdEndedEvent;
         IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
         IronSourceEvents.onRewardedVideoAdShowFailedEvent += RewardedVideoAdShowFailedEvent;
+        IronSourceEvents.onRewardedVideoAdClickedEvent += RewardedVideoAdClickedEvent;
     }
 
     public void IrShowRewardedVideo()
