@@ -637,8 +637,8 @@ public class AdsManager : MonoBehaviour
         Debug.Log("unity-script: I got RewardedVideoAdOpenedEvent");
     }
     /// <summary>
-    /// Purpose 1 raises the skip event. Every other purpose, including 2, raises OnVideoFinish, so
-    /// this path never raises OnDoubleRewardVideo.
+    /// Purpose 1 raises the skip event, 2 the double reward and any other OnVideoFinish, as
+    /// HandleShowResult does on the Unity path.
     /// </summary>
     void RewardedVideoAdRewardedEvent(IronSourcePlacement ssp)
     {
@@ -646,6 +646,10 @@ public class AdsManager : MonoBehaviour
         if (videoPurpose == 1)//SkipLevel
         {
             OnSkipLevelVideo();
+        }
+        else if (videoPurpose == 2)//double
+        {
+            OnDoubleRewardVideo();
         }
         else
         {
