@@ -135,7 +135,7 @@ public class AdsManager : MonoBehaviour
     string adUnitIdInterstitial;
     string deviceID;
     /// <summary>
-    /// Both stay null until their polling coroutine finds the placement ready.
+    /// Both stay null until their polling coroutine, or a show of the ready placement, fetches it.
     /// </summary>
     ShowAdPlacementContent ad = null;
     ShowAdPlacementContent rewardedVideo = null;
@@ -315,6 +315,7 @@ public class AdsManager : MonoBehaviour
         }
         else if (Monetization.IsReady(placementId))
         {
+            ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
             ad.Show();
             // Requests a new Facebook interstitial so a later call can show that one first.
             LoadFacebookInterstitial();
@@ -338,6 +339,7 @@ public class AdsManager : MonoBehaviour
 
         if (Monetization.IsReady(placementIdReward))
         {
+            rewardedVideo = Monetization.GetPlacementContent(placementIdReward) as ShowAdPlacementContent;
             rewardedVideo.Show();
         }
         else if (IronSource.Agent.isRewardedVideoAvailable())

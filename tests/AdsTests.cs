@@ -13,6 +13,18 @@ public class AdsTests
         Engine.Run(2);
     });
 
+    // Unity Ads is initialised 0.1 s in, so its placements turn ready between two polls; the
+    // action is pressed in that gap, before the polls have fetched them.
+    static string PressBetweenPolls(string action) => Run.Capture(() =>
+    {
+        Scene.Build(new[] { "androidUnityId=", "fb_interstitial=" });
+        Engine.Run(0.1f);
+        Monetization.Initialize("1234567", false);
+        Engine.Run(1.05f);
+        Scene.Press(action);
+        Engine.Run(2);
+    });
+
     [Fact]
     public void StartUpLoadsAllThreeNetworks()
     {
@@ -82,6 +94,7 @@ public class AdsTests
     {
         Assert.Matches("(?s)Facebook interstitial .* shown.*Unity Ads: showing video", PressEarly(2, "ShowAdSequence", "ShowAdSequence"));
         Assert.Contains("ironSource: interstitial shown", Run.Start("fb_interstitial=", "androidUnityId=", "ShowAdSequence"));
+        Assert.Contains("Unity Ads: showing video", PressBetweenPolls("ShowAdSequence"));
     }
 
     [Fact]
@@ -90,6 +103,7 @@ public class AdsTests
         var unity = Run.Start("ShowRewardedAd");
         Assert.Contains("Unity Ads: showing rewardedVideo", unity);
         Assert.DoesNotContain("reward: ", unity);
+        Assert.Contains("Unity Ads: showing rewardedVideo", PressBetweenPolls("ShowRewardedAd"));
         Assert.Contains("reward: OnVideoFinish", Run.Start("androidUnityId=", "ShowRewardedAd"));
         Assert.Contains("Facebook interstitial", Run.Start("androidUnityId=", "IrAppId=", "ShowRewardedAd"));
     }
