@@ -143,7 +143,11 @@ public class AdsManager : MonoBehaviour
     public void RequestUnityAd()
     {
         // The second argument turns Unity test mode off.
+#if UNITY_IOS
+        Monetization.Initialize(iosUnityId, false);
+#else
         Monetization.Initialize(androidUnityId, false);
+#endif
 
         StartCoroutine(ShowAdWhenReady());
         StartCoroutine(ShowRewardedAdWhenReady());
@@ -509,7 +513,7 @@ public class AdsManager : MonoBehaviour
         IronSource.Agent.validateIntegration();
 
         // SDK init
-        IronSource.Agent.setUserId("uniqueUserId");
+        IronSource.Agent.setUserId(uniqueUserId);
         IronSource.Agent.init(IrAppId);
         initilizeInterstitial();
         InitilizeRewardVideo();
